@@ -117,8 +117,8 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
             {
                 method = pi.GetGetMethod();
                 // Matches by getter name, so any public AsrPath property with a getter is used
-                // whatever its declaring type.
-                if (method.Name.Equals("get_AsrPath"))
+                // whatever its declaring type; a property without a public getter is skipped.
+                if (method != null && method.Name.Equals("get_AsrPath"))
                 {
                     // The cast throws if the AsrPath getter returns something other than a string
                     // or null.

@@ -71,45 +71,16 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
             {
                 // Depth first: the full inner chain is collected before this level's loader logs.
                 GetAllErrorInfosFromException(e.InnerException, errorList);
-                FileLoadException inner = e.InnerException as FileLoadException;
-                if( inner != null &&  inner.FusionLog != null)
-                {
-                    // Fusion logs are split on newline only, so any carriage return stays at the
-                    // end of each entry.
-                    string[] temp = inner.FusionLog.Split('\n');
-                    foreach( String s in temp)
-                    {
-                        errorList.Add(s);
-                    }
-                }
-                FileNotFoundException finner = e.InnerException as FileNotFoundException;
-                if( finner != null && finner.FusionLog != null)
-                {
-                    string[] temp = finner.FusionLog.Split('\n');
-                    foreach (string s in temp)
-                    {
-                        errorList.Add(s);
-                    }
-                }
-                // Loader exceptions of an inner type-load failure are walked here; the recursive
-                // call above walks them again, so their messages can appear twice.
-                System.Reflection.ReflectionTypeLoadException mine = e.InnerException as System.Reflection.ReflectionTypeLoadException;
-                if (mine != null)
-                {
-                    foreach (System.Exception s in mine.LoaderExceptions)
-                    {
-                        GetAllErrorInfosFromException(s, errorList);
-                    }
-                }
             }
-            // These checks handle the exception itself and are repeated at every level of
-            // recursion, so each fusion log can be listed once from the parent and once from
-            // itself.
+            // These checks handle the exception itself at every level of recursion, so each
+            // fusion log and loader exception is listed once, by the level that holds it.
             if( e is FileLoadException)
             {
                 FileLoadException ex1 = e as FileLoadException;
                 if (ex1 != null && ex1.FusionLog != null)
                 {
+                    // Fusion logs are split on newline only, so any carriage return stays at the
+                    // end of each entry.
                     string[] temp = ex1.FusionLog.Split('\n');
                     foreach(String s in temp)
                     {

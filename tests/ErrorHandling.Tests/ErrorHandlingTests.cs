@@ -47,6 +47,12 @@ namespace ErrorHandling.Tests
             public string AsrPath { get { return "/Pkg/SwcA"; } }
         }
 
+        /// <summary>A context with a property that has no public getter.</summary>
+        private sealed class WriteOnly
+        {
+            public string Name { set { } }
+        }
+
         [Fact]
         public void FactoryMakesItemsOfEachSeverityAndSuppressesInformationWhenSwitchedOff()
         {
@@ -82,6 +88,7 @@ namespace ErrorHandling.Tests
             Assert.Contains("(Context: Swc)", ErrorRecordItemFactory.Error(ErrorId.E1001, "m", new Swc("")).ToString());
             Assert.Contains("(Context: Swc)", ErrorRecordItemFactory.Error(ErrorId.E1001, "m", new Swc(null)).ToString());
             Assert.Contains("(Context: Object)", ErrorRecordItemFactory.Error(ErrorId.E1001, "m", new object()).ToString());
+            Assert.Contains("(Context: WriteOnly)", ErrorRecordItemFactory.Error(ErrorId.E1001, "m", new WriteOnly()).ToString());
         }
 
         [Fact]
@@ -159,6 +166,13 @@ namespace ErrorHandling.Tests
             Assert.StartsWith("types failed", messages[0]);
             Assert.Equal("no type A", messages[1]);
             Assert.Equal(2, messages.Count);
+
+            // Wrapped: each loader message is still listed once.
+            messages.Clear();
+            ErrorUtil.GetAllErrorInfosFromException(new Exception("wrap", new ReflectionTypeLoadException(
+                new Type[] { null }, new Exception[] { new TypeLoadException("no type A") }, "types failed")), messages);
+            Assert.Equal(3, messages.Count);
+            Assert.Equal("no type A", messages[2]);
         }
 
         [Fact]
@@ -167,6 +181,11 @@ namespace ErrorHandling.Tests
             List<string> messages = new List<string>();
             ErrorUtil.GetAllErrorInfosFromException(new LoggedLoadException("load failed", "line 1\nline 2"), messages);
             Assert.Equal(new[] { "load failed", "line 1", "line 2" }, messages);
+
+            // Wrapped: the log lines are still listed once.
+            messages.Clear();
+            ErrorUtil.GetAllErrorInfosFromException(new Exception("wrap", new LoggedLoadException("load failed", "line 1")), messages);
+            Assert.Equal(new[] { "wrap", "load failed", "line 1" }, messages);
         }
 
         [Fact]
