@@ -57,8 +57,7 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
             // every further call yields the empty item.
             if (m_enumerate.MoveNext())
             {
-                ErrorRecordItem item= m_enumerate.Current;
- 				return item;
+                return m_enumerate.Current;
              }
 
             //otherwise the queue is empty, return some default
