@@ -49,7 +49,6 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
             }
             StringBuilder b = new StringBuilder();
 
-            string contextString;
             switch (m_severity)
             {
 				case ErrorSeverityType.eFatal:
@@ -72,8 +71,7 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
             b.AppendFormat(formatter, "EcuExtractConverter: {0}", m_id);
             if (m_context != null)
             {
-                contextString=ExtractName(m_context);
-                b.AppendFormat(formatter, " (Context: {0}) ", contextString);
+                b.AppendFormat(formatter, " (Context: {0}) ", ExtractName(m_context));
             }
 
             // This call uses the current culture, not the given provider; a null msg1 formats as
