@@ -72,9 +72,8 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
         {
             // Error, Warning and Information only build the item; nothing is stored until the
             // caller passes it to ErrorRecordStore.AddItem.
-            ErrorRecordItem i = new ErrorRecordItem(item.ToString(), 
+            return new ErrorRecordItem(item.ToString(),
                 ErrorSeverityType.eError, msg1, context, msg2);
-            return i;
         }
 
         /// <summary>
@@ -99,9 +98,8 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
         /// <returns>the newly constructed error item</returns>
         public static ErrorRecordItem Warning(ErrorId item, string msg1, object context, string msg2)
         {
-            ErrorRecordItem i = new ErrorRecordItem(item.ToString(),
+            return new ErrorRecordItem(item.ToString(),
                ErrorSeverityType.eWarning, msg1, context, msg2);
-            return i;
         }
 
         /// <summary>
@@ -131,9 +129,8 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
 			{
 				// When output is off, null is returned; ErrorRecordStore.AddItem ignores null, so
 				// a suppressed item can be passed on unchecked.
-				ErrorRecordItem i = new ErrorRecordItem(item.ToString(),
+				return new ErrorRecordItem(item.ToString(),
 				   ErrorSeverityType.eInformation, msg1, context, msg2);
-				return i;
 			}
 
 			return null;
