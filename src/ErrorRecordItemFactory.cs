@@ -19,20 +19,20 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
         /// <summary>
         /// Creates a fatal error item, reports all errors so far and throws
         /// </summary>
-        /// <param name="item">error id</param>
+        /// <param name="id">error id</param>
         /// <param name="msg1">first part of the detail message.  May be null.</param>
         /// <param name="context">the detail message context.</param>
         /// <param name="msg2">second part of detail message.  May be null.</param>
-        public static void Fatal(ErrorId item, string msg1, object context, string msg2)
+        public static void Fatal(ErrorId id, string msg1, object context, string msg2)
         {
             // The item is stored before the dump loop runs, so the fatal error itself is printed
             // with the earlier errors.
-            ErrorRecordItem i = new ErrorRecordItem(item.ToString(),
+            ErrorRecordItem item = new ErrorRecordItem(id.ToString(),
                 ErrorSeverityType.eFatal, msg1, context, msg2);
 
             // Fatal and ordinary errors share one store; a repeated fatal message is not stored
             // again but is still thrown.
-            ErrorRecordStore.Instance.AddItem(i);
+            ErrorRecordStore.Instance.AddItem(item);
             //print out all of the errors so far
             ErrorRecordItem nextError = null;
             //until the nothing item returns
@@ -46,90 +46,90 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
             } while (nextError.Severity != ErrorSeverityType.eNothing);
             // Always throws; the method never returns normally, so callers can treat this call as
             // the end of conversion.
-            throw new EcuExtractConverterException(i.ToString());
+            throw new EcuExtractConverterException(item.ToString());
         }
 
         /// <summary>
         /// Creates a fatal error item, reports all errors so far and throws
         /// </summary>
-        /// <param name="item">error id</param>
+        /// <param name="id">error id</param>
         /// <param name="msg1">first part of the detail message.  May be null.</param>
         /// <param name="context">the detail message context.</param>
-        public static void Fatal(ErrorId item, string msg1, object context)
+        public static void Fatal(ErrorId id, string msg1, object context)
         {
-            Fatal(item, msg1, context, "");
+            Fatal(id, msg1, context, "");
         }
 
         /// <summary>
         /// Creates an error item and returns it
         /// </summary>
-        /// <param name="item">error id</param>
+        /// <param name="id">error id</param>
         /// <param name="msg1">first part of the detail message.  May be null.</param>
         /// <param name="context">the detail message context.</param>
         /// <param name="msg2">second part of detail message.  May be null.</param>
         /// <returns>the newly constructed error item</returns>
-        public static ErrorRecordItem Error(ErrorId item, string msg1, object context, string msg2)
+        public static ErrorRecordItem Error(ErrorId id, string msg1, object context, string msg2)
         {
             // Error, Warning and Information only build the item; nothing is stored until the
             // caller passes it to ErrorRecordStore.AddItem.
-            return new ErrorRecordItem(item.ToString(),
+            return new ErrorRecordItem(id.ToString(),
                 ErrorSeverityType.eError, msg1, context, msg2);
         }
 
         /// <summary>
         /// Creates an error item and returns it
         /// </summary>
-        /// <param name="item">error id</param>
+        /// <param name="id">error id</param>
         /// <param name="msg1">first part of the detail message.  May be null.</param>
         /// <param name="context">the detail message context.</param>
         /// <returns>the newly constructed error item</returns>
-        public static ErrorRecordItem Error(ErrorId item, string msg1, object context)
+        public static ErrorRecordItem Error(ErrorId id, string msg1, object context)
         {
-            return Error(item, msg1, context, "");
+            return Error(id, msg1, context, "");
         }
 
         /// <summary>
         /// Creates a warning item and returns it
         /// </summary>
-        /// <param name="item">error id</param>
+        /// <param name="id">error id</param>
         /// <param name="msg1">first part of the detail message.  May be null.</param>
         /// <param name="context">the detail message context.</param>
         /// <param name="msg2">second part of detail message.  May be null.</param>
         /// <returns>the newly constructed error item</returns>
-        public static ErrorRecordItem Warning(ErrorId item, string msg1, object context, string msg2)
+        public static ErrorRecordItem Warning(ErrorId id, string msg1, object context, string msg2)
         {
-            return new ErrorRecordItem(item.ToString(),
+            return new ErrorRecordItem(id.ToString(),
                ErrorSeverityType.eWarning, msg1, context, msg2);
         }
 
         /// <summary>
         /// Creates a warning item and returns it
         /// </summary>
-        /// <param name="item">error id</param>
+        /// <param name="id">error id</param>
         /// <param name="msg1">first part of the detail message.  May be null.</param>
         /// <param name="context">the detail message context.</param>
         /// <returns>the newly constructed error item</returns>
-        public static ErrorRecordItem Warning(ErrorId item, string msg1, object context)
+        public static ErrorRecordItem Warning(ErrorId id, string msg1, object context)
         {
-            return Warning(item, msg1, context, "");
+            return Warning(id, msg1, context, "");
         }
 
         /// <summary>
         /// Creates an information item and returns it
         /// </summary>
-	/// <param name="item">error id</param>
+	/// <param name="id">error id</param>
         /// <param name="msg1">first part of the detail message.  May be null.</param>
         /// <param name="context">the detail message context.</param>
         /// <param name="msg2">second part of detail message.  May be null.</param>
         /// <returns>the newly constructed error item</returns>
-		public static ErrorRecordItem Information(ErrorId item, string msg1, object context, string msg2)
+		public static ErrorRecordItem Information(ErrorId id, string msg1, object context, string msg2)
 		{
             //always ignore an information record unless we've got that property set
             if (ErrorRecordItemFactory.OutputInformation)
 			{
 				// When output is off, null is returned; ErrorRecordStore.AddItem ignores null, so
 				// a suppressed item can be passed on unchecked.
-				return new ErrorRecordItem(item.ToString(),
+				return new ErrorRecordItem(id.ToString(),
 				   ErrorSeverityType.eInformation, msg1, context, msg2);
 			}
 
@@ -139,18 +139,18 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
 		/// <summary>
 		/// Creates an information item and returns it
 		/// </summary>
-		/// <param name="item">error id</param>
+		/// <param name="id">error id</param>
 		/// <param name="msg1">first part of the detail message.  May be null.</param>
 		/// <param name="context">the detail message context.</param>
         /// <returns>the newly constructed error item</returns>
-		public static ErrorRecordItem Information(ErrorId item, string msg1, object context)
+		public static ErrorRecordItem Information(ErrorId id, string msg1, object context)
 		{
 			//always ignore an information record unless we've got that property set
 			if (ErrorRecordItemFactory.OutputInformation)
 			{
 				// The outer check repeats the one in the four-argument overload; both must hold
 				// for an item to be made.
-				return Information(item, msg1, context, "");
+				return Information(id, msg1, context, "");
 			}
 			return null;
 		}
