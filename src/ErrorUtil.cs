@@ -76,12 +76,12 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
             // fusion log and loader exception is listed once, by the level that holds it.
             if( e is FileLoadException)
             {
-                FileLoadException ex1 = e as FileLoadException;
-                if (ex1 != null && ex1.FusionLog != null)
+                FileLoadException fileLoadException = e as FileLoadException;
+                if (fileLoadException != null && fileLoadException.FusionLog != null)
                 {
                     // Fusion logs are split on newline only, so any carriage return stays at the
                     // end of each entry.
-                    string[] temp = ex1.FusionLog.Split('\n');
+                    string[] temp = fileLoadException.FusionLog.Split('\n');
                     foreach(String s in temp)
                     {
                         errorList.Add(s);
@@ -90,24 +90,24 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
             }
             if( e is FileNotFoundException)
             {
-                FileNotFoundException ex2 = e as FileNotFoundException;
-                if (ex2 != null && ex2.FusionLog != null)
+                FileNotFoundException fileNotFoundException = e as FileNotFoundException;
+                if (fileNotFoundException != null && fileNotFoundException.FusionLog != null)
                 {
-                    string[] temp = ex2.FusionLog.Split('\n');
+                    string[] temp = fileNotFoundException.FusionLog.Split('\n');
                     foreach(String s in temp)
                     {
                         errorList.Add(s);
                     }
                 }
             }
-            System.Reflection.ReflectionTypeLoadException e1 = e as System.Reflection.ReflectionTypeLoadException;
-            if (e1 != null)
+            System.Reflection.ReflectionTypeLoadException typeLoadException = e as System.Reflection.ReflectionTypeLoadException;
+            if (typeLoadException != null)
             {
                 // LoaderExceptions can hold null entries; the null check at the top of the method
                 // skips them.
-                foreach (System.Exception s in e1.LoaderExceptions)
+                foreach (System.Exception loaderException in typeLoadException.LoaderExceptions)
                 {
-                    GetAllErrorInfosFromException( s, errorList);
+                    GetAllErrorInfosFromException( loaderException, errorList);
                 }
             }
         }
