@@ -81,8 +81,7 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
                 {
                     // Fusion logs are split on newline only, so any carriage return stays at the
                     // end of each entry.
-                    string[] temp = fileLoadException.FusionLog.Split('\n');
-                    foreach(String s in temp)
+                    foreach(String s in fileLoadException.FusionLog.Split('\n'))
                     {
                         errorList.Add(s);
                     }
@@ -93,8 +92,7 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
                 FileNotFoundException fileNotFoundException = e as FileNotFoundException;
                 if (fileNotFoundException != null && fileNotFoundException.FusionLog != null)
                 {
-                    string[] temp = fileNotFoundException.FusionLog.Split('\n');
-                    foreach(String s in temp)
+                    foreach(String s in fileNotFoundException.FusionLog.Split('\n'))
                     {
                         errorList.Add(s);
                     }
