@@ -13,7 +13,7 @@ namespace Vector.DaVinci.PA.EEC.ErrorHandling
         /// <summary>
         /// Constructor.
         /// </summary>
-        /// <param name="id">id (m1000-level=metadata, x2000-level=export, e3000-level=EIC) </param>
+        /// <param name="id">id (m1000-level=metadata, x1000-level=export, e1000-level=EIC) </param>
         /// <param name="sev">priority/severity</param>
         /// <param name="msg1">the detail message text</param>
         /// <param name="context">the object to describe some specifics in more detail,i.e. Domain Model object, Export object, etc.</param>
